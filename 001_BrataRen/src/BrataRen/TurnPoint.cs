@@ -111,7 +111,7 @@ namespace BrataRen
         /// <summary>
         /// An index at or past the end returns -1. A negative index is not checked and throws.
         /// </summary>
-        public double GetTurnPointValueFloat(int iIndex)
+        public double GetTurnPointValueDouble(int iIndex)
         {
             if (iIndex >= cycles.Count)
                 return -1.0f;
@@ -119,7 +119,7 @@ namespace BrataRen
             return cycles[iIndex].value;
         }
 
-        public float GetTurnPointValueDouble(int iIndex)
+        public float GetTurnPointValueFloat(int iIndex)
         {
             if (iIndex >= cycles.Count)
                 return -1.0f;

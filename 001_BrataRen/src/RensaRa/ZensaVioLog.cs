@@ -37,9 +37,9 @@ namespace RensaRa
             if (dumpFilewriter == null)
                 return;
 
-            // The writer reference is kept after closing, so a later WriteToLog throws instead of
-            // returning early.
+            // The writer is let go after closing, so a later WriteToLog returns early.
             dumpFilewriter.Close();
+            dumpFilewriter = null;
         }
 
         public void WriteToLog(string iValue)

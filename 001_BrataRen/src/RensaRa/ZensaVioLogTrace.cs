@@ -19,9 +19,8 @@ namespace RensaRa
 
         public void WriteToLog(string iValue)
         {
-            // Opens and closes the file on every call; OpenOrCreate without seeking writes from
-            // offset 0, overwriting earlier content rather than appending.
-            using (FileStream dumpFileStream = File.Open(dumpFile, FileMode.OpenOrCreate, FileAccess.Write, FileShare.ReadWrite))
+            // Opens and closes the file on every call, appending each line to the earlier ones.
+            using (FileStream dumpFileStream = File.Open(dumpFile, FileMode.Append, FileAccess.Write, FileShare.ReadWrite))
             {
                 using (StreamWriter dumpFilewriter = new StreamWriter(dumpFileStream))
                 {
