@@ -9,10 +9,10 @@ public class ZensaVioCalculationsTests
     private const int RsiPeriod = 14;
 
     /// <summary>
-    /// Sets the analysis up as ZensaVioCore20.StartUp does and feeds it two sine waves (periods 40
-    /// and 15, amplitudes 10 and 5) around 100, one bar a day.
+    /// Sets the analysis up as ZensaVioCore20.StartUp does and feeds it two sine waves (periods 40,
+    /// or the one given, and 15, amplitudes 10 and 5) around 100, one bar a day.
     /// </summary>
-    private static ZensaVioCalculations Analyze(int iDetrendType, int iEstimatePeriod)
+    private static ZensaVioCalculations Analyze(int iDetrendType, int iEstimatePeriod, double iLongPeriod = 40)
     {
         ZensaVioCalculations calc = new ZensaVioCalculations();
         calc.SetFftParameters(10, "1", "ES", "1", "Day", RsiPeriod, iDetrendType, iEstimatePeriod, 2);
@@ -23,7 +23,7 @@ public class ZensaVioCalculationsTests
         for (int i = 0; i < 300; i++)
         {
             DateTime day = start.AddDays(i);
-            calc.AddPrice(day.Year, day.Month, day.Day, 0, 0, 0, 100 + 10 * Math.Sin(2 * Math.PI * i / 40) + 5 * Math.Sin(2 * Math.PI * i / 15));
+            calc.AddPrice(day.Year, day.Month, day.Day, 0, 0, 0, 100 + 10 * Math.Sin(2 * Math.PI * i / iLongPeriod) + 5 * Math.Sin(2 * Math.PI * i / 15));
         }
         calc.AnalyzeSpectrum();
         return calc;
@@ -41,6 +41,13 @@ public class ZensaVioCalculationsTests
         Assert.InRange(numTurns, 4, 120);
         for (int i = 1; i < numTurns; i++)
             Assert.Equal(-calc.turningPoints.GetTurnPointDirection(i - 1), calc.turningPoints.GetTurnPointDirection(i));
+    }
+
+    [Fact]
+    public void FitKeepsThePhaseOfACycleThatDoesNotDivideTheWindow()
+    {
+        // 7 cycles of 120/7 bars in a window of 120: the phase index wraps with a remainder.
+        Assert.InRange(Analyze(0, 120, 120.0 / 7).fft.GetSse(), 0.01, 0.6);
     }
 
     [Theory]

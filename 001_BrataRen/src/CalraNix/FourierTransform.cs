@@ -520,12 +520,11 @@ namespace CalraNix
                 ii = 0;
                 for (; k < n_tot; )
                 {
-                    // Wraps the phase index once a full period is passed; this resets ii to 0
-                    // instead of reducing it by n_tot, unlike the flag it tests.
+                    // Wraps the phase index once a full period is passed, keeping the remainder.
                     if (is_flag >= n_tot)
                     {
                         is_flag = is_flag - n_tot;
-                        ii = 0;
+                        ii = ii - n_tot;
                     }
                     np = indexes[j];
                     e[k] = e[k] + a[np] * sp[ii] + b[np] * cp[ii];
@@ -591,7 +590,7 @@ namespace CalraNix
                     if (ii >= n_tot)
                     {
                         ii = ii - n_tot;
-                        n = 0;
+                        n = n - n_tot;
                     }
                     fbase[k] = fbase[k] + a[indexes[j]] * sp[n] + b[indexes[j]] * cp[n];
                     k++;
@@ -658,7 +657,7 @@ namespace CalraNix
                     if (k_flag >= n_tot)
                     {
                         k_flag = k_flag - n_tot;
-                        n = 0;
+                        n = n - n_tot;
                     }
                     q = ybase[k];
                     cc = cc + sp[n] * q;

@@ -22,7 +22,8 @@ namespace RensaRa
 
         public void WriteHeader(string iHeader)
         {
-            // Each header starts a fresh file; any previous log of the same name is lost.
+            // Each header starts a fresh file; any previous log of the same name is closed and lost.
+            CloseLog();
             if (File.Exists(dumpFile))
                 File.Delete(dumpFile);
 
