@@ -13,9 +13,9 @@ namespace BrataRen
     public class CycleFeatures
     {
         /// <summary>
-        /// Equals 180 / pi; it turns the radian result of Math.Atan into degrees.
+        /// Turns the radian result of Math.Atan into degrees.
         /// </summary>
-        private const double radToDeg = 57.29577951308232;
+        private const double radToDeg = 180 / Math.PI;
         private int forecastCycleDirection;
         private int priorForecastCycleDirection;
         private double cycleValue;
