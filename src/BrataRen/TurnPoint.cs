@@ -71,7 +71,7 @@ namespace BrataRen
 
             int barCount = priorTurn.bar + cycles[0].bar;
 
-            return (int)(((double)priorTurn.bar / (double)barCount) * 100);
+            return (int)(((double)priorTurn.bar / barCount) * 100);
         }
 
         public int GetTotalNumCycleBars()
@@ -114,7 +114,7 @@ namespace BrataRen
         public double GetTurnPointValueDouble(int iIndex)
         {
             if (iIndex >= cycles.Count)
-                return -1.0f;
+                return -1.0;
 
             return cycles[iIndex].value;
         }

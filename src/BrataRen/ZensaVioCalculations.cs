@@ -68,13 +68,13 @@ namespace BrataRen
             {
                 if (i < (cycleHistory.Count - 1))
                 {
-                    if ((cycleHistory[i] > prevPricePoint) && (cycleHistory[(i + 1)] < cycleHistory[i]))
+                    if ((cycleHistory[i] > prevPricePoint) && (cycleHistory[i + 1] < cycleHistory[i]))
                     {
                         turningPoints.SetPriorTurn(i, cycleHistory[i]);
                         i = cycleHistory.Count - 1;
                         break;
                     }
-                    else if ((cycleHistory[i] < prevPricePoint) && (cycleHistory[(i + 1)] > cycleHistory[i]))
+                    else if ((cycleHistory[i] < prevPricePoint) && (cycleHistory[i + 1] > cycleHistory[i]))
                     {
                         turningPoints.SetPriorTurn(i, cycleHistory[i]);
                         i = cycleHistory.Count - 1;
@@ -100,13 +100,13 @@ namespace BrataRen
             {
                 if (d < (cycleForecast.Count - 1))
                 {
-                    if ((cycleForecast[d] > prevPricePoint) && (cycleForecast[(d + 1)] < cycleForecast[d]))
+                    if ((cycleForecast[d] > prevPricePoint) && (cycleForecast[d + 1] < cycleForecast[d]))
                     {
                         // Direction -1 marks a peak (turn down) and 1 a trough (turn up); a value
                         // is compared with its predecessor and its successor.
                         turningPoints.AddPoint(d, -1, cycleForecast[d]);
                     }
-                    else if ((cycleForecast[d] < prevPricePoint) && (cycleForecast[(d + 1)] > cycleForecast[d]))
+                    else if ((cycleForecast[d] < prevPricePoint) && (cycleForecast[d + 1] > cycleForecast[d]))
                     {
                         turningPoints.AddPoint(d, 1, cycleForecast[d]);
                     }

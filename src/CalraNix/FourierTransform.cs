@@ -257,7 +257,7 @@ namespace CalraNix
             // result and shifts later indexes.
             for (int i = 0; i < ep.Length; i++)
                 if (ep[i] != 0)
-                    historical.Add((ep[i]));
+                    historical.Add(ep[i]);
 
             // Reversed so that index 0 is the fitted value for the most recent bar.
             historical.Reverse();
@@ -309,11 +309,11 @@ namespace CalraNix
             // forecast.
             for (int i = 0; i < ep.Length; i++)
                 if (ep[i] != 0)
-                    spectrum.Add((ep[i]));
+                    spectrum.Add(ep[i]);
 
             for (int i = 0; i < Math.Min(displacement, fp.Length); i++)
                 if (fp[i] != 0)
-                    spectrum.Add((fp[i]));
+                    spectrum.Add(fp[i]);
 
             spectrum.Reverse();
         }
@@ -328,7 +328,7 @@ namespace CalraNix
 
             for (int i = 0; i < fp.Length; i++)
                 if (fp[i] != 0)
-                    forecast.Add((fp[i]));
+                    forecast.Add(fp[i]);
 
             return forecast;
         }
@@ -344,7 +344,7 @@ namespace CalraNix
 
             for (int i = 0; i < fp.Length; i++)
                 if (fp[i] != 0)
-                    forecast.Add((fp[i]));
+                    forecast.Add(fp[i]);
 
             // Returns 0 when out of range, which cannot be told apart from a forecast value of 0.
             if (iIndex < forecast.Count)
