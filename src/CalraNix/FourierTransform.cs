@@ -144,14 +144,14 @@ namespace CalraNix
         {
             // Timestamps are keyed by OLE Automation date, so two prices in the same second count
             // as duplicates and the later one is dropped.
-            DateTime dateRefDouble = new DateTime(iYear, iMonth, iDay, iHour, iMinute, iSecond);
-            double dbl = dateRefDouble.ToOADate();
+            DateTime priceDateTime = new DateTime(iYear, iMonth, iDay, iHour, iMinute, iSecond);
+            double dateRefDouble = priceDateTime.ToOADate();
 
             // Duplicate check is a linear search over every timestamp ever added, so each add
             // costs time proportional to the history size.
-            if (!(dateRef.Contains(dbl)))
+            if (!(dateRef.Contains(dateRefDouble)))
             {
-                dateRef.Add(dbl);
+                dateRef.Add(dateRefDouble);
                 rawPricePoints.Add(iPrice);
                 rsiPricePoints.Add(indRsi.Compute(iPrice));
 
