@@ -14,11 +14,11 @@ namespace BrataRen
         /// <summary>
         /// Analysis is skipped until parameters are set at least once.
         /// </summary>
-        private bool bIsParamatersSet;
+        private bool bIsParametersSet;
         
         public ZensaVioCalculations()
         {
-            bIsParamatersSet = false;
+            bIsParametersSet = false;
             fft = new CalraNix.FourierTransform();
             turningPoints = new TurningPoints();
             features = new CycleFeatures();
@@ -27,7 +27,7 @@ namespace BrataRen
         public void SetFftParameters(int iDisplacement, string iSectorId, string iSymbol, string iBarsId, string iInterval, int iRsiPeriod,
             int iDetrendType, int iEstimatePeriod, int iNumCycles)
         {
-            bIsParamatersSet = true;
+            bIsParametersSet = true;
             fft.SetParameters(iDisplacement, iSectorId, iSymbol, iBarsId, iInterval, iRsiPeriod, iDetrendType, iEstimatePeriod, iNumCycles);
         }
 
@@ -43,7 +43,7 @@ namespace BrataRen
 
         public void AnalyzeSpectrum()
         {
-            if (!bIsParamatersSet)
+            if (!bIsParametersSet)
                 return;
 
             fft.AnalyzeSpectrum();
