@@ -487,7 +487,7 @@ namespace CalraNix
         private void estimate(ref double[] e, double[] a, double[] b, int[] indexes, int n_tot, int cutoff, ref double[] sp, ref double[] cp)
         {
             int j = 0, np = 0;
-            int k = 0, ii = 0, is_flag = 0;
+            int k = 0, ii = 0;
             double p = 0, q = 0, c = 0, s = 0;
             double c1 = 0, s2 = 0;
 
@@ -515,21 +515,16 @@ namespace CalraNix
 
             for (j = 0; j < cutoff; j++)
             {
-                is_flag = 0;
                 k = 0;
                 ii = 0;
                 for (; k < n_tot; )
                 {
                     // Wraps the phase index once a full period is passed, keeping the remainder.
-                    if (is_flag >= n_tot)
-                    {
-                        is_flag = is_flag - n_tot;
+                    if (ii >= n_tot)
                         ii = ii - n_tot;
-                    }
                     np = indexes[j];
                     e[k] = e[k] + a[np] * sp[ii] + b[np] * cp[ii];
                     k++;
-                    is_flag = is_flag + np;
                     ii = ii + np;
                 }
             }
@@ -556,7 +551,7 @@ namespace CalraNix
             ref double[] fbase, ref double[] tbase, double[] a, double[] b, int[] indexes,
             int n_tot, int fpEnd, int cutoff, ref double[] sp, ref double[] cp)
         {
-            int i = 0, j = 0, n = 0;
+            int i = 0, j = 0;
             int k = 0, ii = 0;
 
             // Returns with fbase untouched when the horizon is longer than the window, so the
@@ -584,18 +579,13 @@ namespace CalraNix
             {
                 ii = 0;
                 k = 0;
-                n = 0;
                 for (; k < fpEnd; )
                 {
                     if (ii >= n_tot)
-                    {
                         ii = ii - n_tot;
-                        n = n - n_tot;
-                    }
-                    fbase[k] = fbase[k] + a[indexes[j]] * sp[n] + b[indexes[j]] * cp[n];
+                    fbase[k] = fbase[k] + a[indexes[j]] * sp[ii] + b[indexes[j]] * cp[ii];
                     k++;
                     ii = ii + indexes[j];
-                    n = n + indexes[j];
                 }
             }
         }
@@ -617,7 +607,7 @@ namespace CalraNix
         private void safft(double[] ybase, ref double[] a, ref double[] b, int n_tot, int cutoff, ref double[] sp, ref double[] cp)
         {
             int j = 0;
-            int lag = 0, k_flag = 0, k = 0, n = 0;
+            int lag = 0, k = 0, n = 0;
             double p = 0.0, q = 0.0, c = 0.0, s = 0.0, hold = 0.0;
             double ss = 0.0, cc = 0.0, ac = 0.0;
 
@@ -650,20 +640,15 @@ namespace CalraNix
                 cc = 0.0;
                 p = 0.5 * ac;
                 k = 1;
-                k_flag = j;
                 n = j;
                 while (k < n_tot - 1)
                 {
-                    if (k_flag >= n_tot)
-                    {
-                        k_flag = k_flag - n_tot;
+                    if (n >= n_tot)
                         n = n - n_tot;
-                    }
                     q = ybase[k];
                     cc = cc + sp[n] * q;
                     p = p + cp[n] * q;
                     k++;
-                    k_flag = k_flag + j;
                     n = n + j;
                 }
                 q = ybase[k];
